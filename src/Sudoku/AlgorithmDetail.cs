@@ -1,0 +1,23 @@
+namespace Sudoku
+{
+    class AlgorithmDetail
+    {
+        private int algorithmNumber;
+        private string name;
+        private int difficultyWeight;
+        private SolvingMethod method;
+
+        public int AlgorithmNumber { get { return algorithmNumber; } set { algorithmNumber = value; } }
+        public string Name { get { return name; } set { name = value; } }
+        public int DifficultyWeight { get { return difficultyWeight; } set { difficultyWeight = value; } }
+        public SolvingMethod Method { get { return method; } set { method = value; } }
+
+        public AlgorithmDetail(int alNo, string nm, int diffWt, SolvingMethod mt)
+        {
+            algorithmNumber = alNo;
+            name = nm;
+            difficultyWeight = diffWt;
+            method = mt;
+        }
+    }
+}

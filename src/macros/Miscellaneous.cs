@@ -1,0 +1,164 @@
+using System;
+using System.Windows;
+using System.Windows.Controls;
+using Microsoft.Win32;
+
+namespace Sudoku
+{
+    //-----------------------------------------------------------------
+
+    static class Miscellaneous
+    {
+        //--------------------  registry access  -------------------------
+
+        public const string registryPath = @"Software\Contoso Puzzles\Sudoku";
+        public const string registrySubPath = @"Software\Contoso Puzzles";
+
+        //--------------------  value translator  ------------------------
+
+        const string xlatString0 = "0123456789ABCDEF";
+        const string xlatString1 = "123456789ABCDEFG";
+        const string xlatStringA = "ABCDEFGHIJKLMNOP";
+
+        static string xlatString = xlatString1;
+
+        //--------------------  convert manual start slider  -------------
+
+        public static DateTime convertManualStart;
+
+        //--------------------  difficulty-level--to-range conversion  ---
+
+        public static DifficultyLevel[] allDiffLevels =
+            {
+                new DifficultyLevel(1,  0,   0,   0,   0),
+                new DifficultyLevel(2,  1,   9,   1,  14),
+                new DifficultyLevel(4, 10,  49,  15, 184),
+                new DifficultyLevel(7, 50,  99, 185, 374),
+                new DifficultyLevel(13,100, 319, 375, 549),
+                new DifficultyLevel(19,320,10000,550,10000)
+            };
+
+        //--------------------  name--to-difficulty-range conversion  ----
+
+        public static DifficultyRange[] allDiffRanges =
+            {
+                new DifficultyRange("Very Easy", 0, 0),
+                new DifficultyRange("Easy", 1, 1),
+                new DifficultyRange("Moderate", 2, 2),
+                new DifficultyRange("Tricky", 3, 3),
+                new DifficultyRange("Difficult", 4, 4),
+                new DifficultyRange("Expert", 5, 5),
+                new DifficultyRange("Unknown", 0, 5),
+                new DifficultyRange("Very Easy to Moderate", 0, 2),
+                new DifficultyRange("Moderate to Difficult", 2, 4),
+                new DifficultyRange("Tricky to Expert", 3, 5),
+                new DifficultyRange("Difficult to Expert", 4, 5)
+            };
+
+        public static DifficultyRange DifficultyFromName(string diffName)
+        {
+            DifficultyRange x = new DifficultyRange("Unknown", 0, 5);
+            if(diffName == "Any")
+                diffName = "Unknown";
+            foreach(DifficultyRange dr in allDiffRanges)
+            {
+                if(diffName == dr.Name)
+                {
+                    x = new DifficultyRange(diffName, dr.MinLevel, dr.MaxLevel);
+                }
+            }
+            return x;
+        }
+
+        //--------------------  registry access  -------------------------
+
+        public static void CreateRegistryKey()
+        {
+            if(Registry.CurrentUser.OpenSubKey(registrySubPath) == null)
+                Registry.CurrentUser.CreateSubKey(registrySubPath);
+            if(Registry.CurrentUser.OpenSubKey(registryPath) == null)
+                Registry.CurrentUser.CreateSubKey(registryPath);
+        }
+
+        public static Object GetPermanentValue(string variableName, Object defaultValue)
+        {
+            Object permanentValue = Registry.CurrentUser.OpenSubKey(registryPath)
+                                                        .GetValue(variableName);
+            if(permanentValue == null)
+                return defaultValue;
+            return permanentValue;
+        }
+
+        public static void SetPermanentValue(string variableName, Object variableValue)
+        {
+            Registry.CurrentUser.OpenSubKey(registryPath, true).SetValue(variableName, variableValue);
+        }
+
+        //--------------------  value translator  ------------------------
+
+        public static
+        string XlatString
+        {
+            get
+            {
+                return xlatString;
+            }
+        }
+
+        public static
+        string VisibleValue(int internalValue)
+        {
+            return Convert.ToString( xlatString[internalValue] );
+        }
+
+        public static
+        int InvisibleValue(string s)
+        {
+            s = s.ToUpper();
+            return xlatString.IndexOf(s);
+        }
+
+        public static
+        void SetSymbolXlat(string symbolType)
+        {
+            switch(symbolType)
+            {
+                case "0":
+                    xlatString = xlatString0;
+                    break;
+                case "A":
+                    xlatString = xlatStringA;
+                    break;
+                default:
+                    xlatString = xlatString1;
+                    break;
+            }
+        }
+    }
+
+    //--------------------  for options/preferences  -------------------
+
+    public class OptionsCollection
+    {
+        public DifficultyRange Difficulty { get; set; }
+        public int RootSize { get; set; }
+
+        public bool TimerVisible { get; set; }
+        public bool ShowCompleted { get; set; }
+
+        public string SymbolType { get; set; }
+        public string WindowTitle { get; set; }
+
+        public bool SoundClick { get; set; }
+        public bool ArrangePossibilities { get; set; }
+        public bool AutoRemovePossibilities { get; set; }
+        public bool GradeManual { get; set; }
+        public bool Symmetry { get; set; }
+        public bool AllowHints { get; set; }
+        public bool AlwaysLabels { get; set; }
+
+        public bool RedrawBoard { get; set; }
+
+        public string StartTab { get; set; }
+    }
+}
