@@ -1,5 +1,7 @@
 namespace Sudoku
 {
+    delegate bool SolvingMethod();
+
     class AlgorithmDetail
     {
         private int algorithmNumber;

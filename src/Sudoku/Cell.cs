@@ -198,7 +198,7 @@ namespace Sudoku
                     tb.VerticalAlignment = VerticalAlignment.Center;
                     localGrid.Children.Add(tb);
                     if ((gameBoard.ShowingWrong)
-                        && (gameBoard.GameStatus == Status.Playing)
+                        && (gameBoard.GameStatus == Status.Active)
                         && (solved)
                         && (visibleValue != gameBoard.SolvedBoard.Cell[cellIndex].SolutionValue))
                     {

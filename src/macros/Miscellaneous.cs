@@ -106,7 +106,7 @@ namespace Sudoku
         }
 
         public static
-        string VisibleValue(int internalValue)
+        string VisibleValue(this int internalValue)
         {
             return Convert.ToString( xlatString[internalValue] );
         }
@@ -161,4 +161,54 @@ namespace Sudoku
 
         public string StartTab { get; set; }
     }
+
+    //--------------------  difficulty tables  -------------------------
+
+    public class DifficultyRange
+    {
+        public string Name { get; }
+        public int MinLevel { get; }
+        public int MaxLevel { get; }
+
+        public bool IsMulti
+        {
+            get
+            {
+                return MaxLevel > MinLevel;
+            }
+        }
+
+        public DifficultyRange(string name, int minLevel, int maxLevel)
+        {
+            Name = name;
+            MinLevel = minLevel;
+            MaxLevel = maxLevel;
+        }
+    }
+
+    public class DifficultyLevel
+    {
+        public int MaxAlgorithm { get; }
+        public int MinTotal { get; }
+        public int MaxTotal { get; }
+        public int MinTotalLarge { get; }
+        public int MaxTotalLarge { get; }
+
+        public DifficultyLevel(int maxAlgorithm, int minTotal, int maxTotal, int minTotalLarge, int maxTotalLarge)
+        {
+            MaxAlgorithm = maxAlgorithm;
+            MinTotal = minTotal;
+            MaxTotal = maxTotal;
+            MinTotalLarge = minTotalLarge;
+            MaxTotalLarge = maxTotalLarge;
+        }
+    }
+
+    //--------------------  game states  -------------------------------
+
+    public enum Status { Active, Paused, Manual, Finished, Revealed }
+
+    public enum StartType { Created, Incomplete, Recursed, Analysed }
+
+    public enum GroupType { row, column, block }
 }
