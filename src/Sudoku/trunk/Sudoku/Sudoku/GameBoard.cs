@@ -267,6 +267,7 @@ namespace Sudoku {
 
       // Add completion numbers to status bar
       mainWindow.completionBar.Children.Clear();
+      completedNumbers.Clear();
       for (int i = 0; i < gameSize; i++) {
         completedNumbers.Add(new Label());
         completedNumbers[i].Width = 12;
