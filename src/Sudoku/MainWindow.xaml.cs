@@ -638,6 +638,8 @@ namespace Sudoku
                 if (newCollection.RedrawBoard)  // Otherwise no changes made
                 {
                     activeBoard.DrawBoard(playTable, mainWindow, symbolStack);
+                    if (activeBoard.GameStatus == Status.Paused)
+                        DrawPauseObscurer();
                 }
             }  // End pickDifficulty dialog true condition
         }  // End pickOptions
@@ -659,6 +661,8 @@ namespace Sudoku
             {
                 activeBoard.RestartGame();
                 activeBoard.DrawBoard(playTable, mainWindow, symbolStack);
+                if (activeBoard.GameStatus == Status.Paused)
+                    DrawPauseObscurer();
             }
         }  // End Restart
         private void CanRestart(object sender, CanExecuteRoutedEventArgs e)
