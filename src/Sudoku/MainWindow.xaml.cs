@@ -954,7 +954,10 @@ namespace Sudoku
                 MessageBoxResult mbr = MessageBox.Show("Do you wish to save the partially played game?",
                     windowTitle, MessageBoxButton.YesNoCancel, MessageBoxImage.Question);
                 if (mbr == MessageBoxResult.Yes)
+                {
                     SaveFile();  // This will also set ChangeOccurred to false
+                    verdict = !activeBoard.ChangeOccurred;  // Still set if the save was cancelled or failed
+                }
                 else
                     if (mbr == MessageBoxResult.Cancel)
                         verdict = false;
