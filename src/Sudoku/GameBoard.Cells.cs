@@ -4,8 +4,8 @@ using System.Windows.Controls;
 
 namespace Sudoku {
   /// <summary>
-  /// Third segment of the GameBoard class
-  /// Last services to support GameBoard game display / solving methods
+  /// Part of the GameBoard class: the board's cells and its rows, columns and blocks,
+  /// with services that support GameBoard game display / solving methods
   /// </summary>
   public partial class GameBoard {
 
