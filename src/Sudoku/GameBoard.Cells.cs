@@ -145,7 +145,7 @@ namespace Sudoku {
     /// <summary>
     /// Sets up board with all possibilities
     /// </summary>
-    public void SetUpPossiblities() {
+    public void SetUpPossibilities() {
       for (int i = 0; i < squareSize; i++) {
         if (cell[i].NumberOfPossibilities > 0)
           cell[i].ClearPossibilities();

@@ -206,7 +206,7 @@ namespace Sudoku {
       bool conditionMet = true;
 
       // Fill a board with all possibilities
-      SetUpPossiblities();
+      SetUpPossibilities();
 
       // Create lists of unsolved cells in each row, column and block
       SetUpUnsolvedLists();
@@ -284,40 +284,40 @@ namespace Sudoku {
     /// column and block
     /// </summary>
     private void SetUpPossibilityLists() {
-      rowPossiblities = new List<int>[gameSize];
-      columnPossiblities = new List<int>[gameSize];
-      blockPossiblities = new List<int>[gameSize];
+      rowPossibilities = new List<int>[gameSize];
+      columnPossibilities = new List<int>[gameSize];
+      blockPossibilities = new List<int>[gameSize];
       for (int i = 0; i < gameSize; i++) {
-        rowPossiblities[i] = new List<int>();
-        columnPossiblities[i] = new List<int>();
-        blockPossiblities[i] = new List<int>();
+        rowPossibilities[i] = new List<int>();
+        columnPossibilities[i] = new List<int>();
+        blockPossibilities[i] = new List<int>();
         for (int j = 0; j < rowUnsolved[i].Count; j++) {
           List<int> possibleList = cell[rowUnsolved[i][j]].Possibilities;
           for (int k = 0; k < possibleList.Count; k++) {
             int value = possibleList[k];
-            if (!rowPossiblities[i].Contains(value))
-              rowPossiblities[i].Add(value);
+            if (!rowPossibilities[i].Contains(value))
+              rowPossibilities[i].Add(value);
           }
         }
         for (int j = 0; j < columnUnsolved[i].Count; j++) {
           List<int> possibleList = cell[columnUnsolved[i][j]].Possibilities;
           for (int k = 0; k < possibleList.Count; k++) {
             int value = possibleList[k];
-            if (!columnPossiblities[i].Contains(value))
-              columnPossiblities[i].Add(value);
+            if (!columnPossibilities[i].Contains(value))
+              columnPossibilities[i].Add(value);
           }
         }
         for (int j = 0; j < blockUnsolved[i].Count; j++) {
           List<int> possibleList = cell[blockUnsolved[i][j]].Possibilities;
           for (int k = 0; k < possibleList.Count; k++) {
             int value = possibleList[k];
-            if (!blockPossiblities[i].Contains(value))
-              blockPossiblities[i].Add(value);
+            if (!blockPossibilities[i].Contains(value))
+              blockPossibilities[i].Add(value);
           }
         }
-        rowPossiblities[i].Sort();
-        columnPossiblities[i].Sort();
-        blockPossiblities[i].Sort();
+        rowPossibilities[i].Sort();
+        columnPossibilities[i].Sort();
+        blockPossibilities[i].Sort();
       }
     }
 
@@ -330,9 +330,9 @@ namespace Sudoku {
     /// <returns></returns>
     private List<int> GetPossibilityList(GroupType rcb, int i) {
       switch (rcb) {
-        case GroupType.row: return rowPossiblities[i];
-        case GroupType.column: return columnPossiblities[i];
-        default: return blockPossiblities[i];
+        case GroupType.row: return rowPossibilities[i];
+        case GroupType.column: return columnPossibilities[i];
+        default: return blockPossibilities[i];
       }
     }
 
@@ -1752,7 +1752,7 @@ namespace Sudoku {
       List<GameBoard> returnList = new List<GameBoard>();
       GameBoard thisAttempt = CopyBoard();
       thisAttempt.GameStart = StartType.Analysed;
-      thisAttempt.SetUpPossiblities();
+      thisAttempt.SetUpPossibilities();
       if (thisAttempt.ThereAreBlanks()) return returnList;
       if (thisAttempt.SolvePuzzle(solvingAlgorithm.Count - 1) != -1) {   // then solved
         if (thisAttempt.IsSolutionValid()) {                           // partial grid can be analysed

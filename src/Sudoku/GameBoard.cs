@@ -68,9 +68,9 @@ namespace Sudoku {
     private List<int>[] rowUnsolved;
     private List<int>[] columnUnsolved;
     private List<int>[] blockUnsolved;
-    private List<int>[] rowPossiblities;
-    private List<int>[] columnPossiblities;
-    private List<int>[] blockPossiblities;
+    private List<int>[] rowPossibilities;
+    private List<int>[] columnPossibilities;
+    private List<int>[] blockPossibilities;
 
     // Board internal details
     private int rootSize;
@@ -1000,7 +1000,7 @@ namespace Sudoku {
     public List<int> GetUnanalysedHint(bool resetPossibilities) {
       int algorithmTotal = solvingAlgorithm.Count;
       if (resetPossibilities)
-        SetUpPossiblities();
+        SetUpPossibilities();
       SetUpUnsolvedLists();
       SetUpPossibilityLists();
       hinting = true;

@@ -499,7 +499,7 @@ namespace Sudoku
         {
             MakeClick();
             activeBoard.AddAllUnsolvedToUndoList();
-            activeBoard.SetUpPossiblities();
+            activeBoard.SetUpPossibilities();
             activeBoard.DrawBoard(playTable, mainWindow, symbolStack);
         }  // End ShowPossibilities
         private void CanDoActive(object sender, CanExecuteRoutedEventArgs e)
