@@ -18,7 +18,7 @@ namespace Sudoku
         private int cellIndex;
         Grid localGrid = new Grid();
         private GameBoard parentBoard = null;
-        bool mouseInterruptAttached = false;
+        bool mouseHandlerAttached = false;
         private int rootSize;
         private int gameSize;
         private int row;
@@ -96,11 +96,11 @@ namespace Sudoku
             localGrid.SetValue(Grid.ColumnProperty, column * 2 + 1);
             localGrid.Background = Brushes.Transparent;
 
-            if(!mouseInterruptAttached)
+            if(!mouseHandlerAttached)
             {
                 localGrid.MouseDown += new MouseButtonEventHandler(localGrid_MouseDown);
 
-                mouseInterruptAttached = true;
+                mouseHandlerAttached = true;
             }
 
             gameBoard.VisibleGrid.Children.Add(localGrid);

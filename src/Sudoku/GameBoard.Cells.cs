@@ -112,15 +112,14 @@ namespace Sudoku {
     /// <param name="cellIndex"></param>
     /// <returns></returns>
     private int LocateCell(GroupType rcb, int cellIndex) {
-      int localGameSize = rootSize * rootSize;
       switch (rcb) {
         case GroupType.row:
-          return cellIndex / localGameSize;
+          return cellIndex / gameSize;
         case GroupType.column:
-          return cellIndex % localGameSize;
+          return cellIndex % gameSize;
         case GroupType.block:
           return (cellIndex / rootSize % rootSize) + 
-                   rootSize * (cellIndex / (rootSize * localGameSize));
+                   rootSize * (cellIndex / (rootSize * gameSize));
         default: return 0;
       }
     }

@@ -125,7 +125,7 @@ namespace Sudoku {
     /// </summary>
     private void FillRandomSolution() {
       int tryNumber = 0;
-      bool startAgain;
+      bool valueFits;
       int[] trial = new int[squareSize];
       Random random = new Random();
       int iterations;
@@ -139,9 +139,9 @@ namespace Sudoku {
           tryNumber = random.Next(gameSize);
           trial[cellLocation] = tryNumber;
           do {                 // Cycle through different possibilities
-            startAgain = true;
+            valueFits = true;
             if (!ConsistentSoFar(tryNumber, cellLocation)) {
-              startAgain = false;
+              valueFits = false;
               bool continueTrialError;
               do {
                 continueTrialError = true;
@@ -156,7 +156,7 @@ namespace Sudoku {
                 if (iterations >= failSafe) reTry = true;
               } while (!continueTrialError && !reTry);
             }
-          } while (!startAgain && !reTry);
+          } while (!valueFits && !reTry);
           cell[cellLocation].SolutionValue = tryNumber;
           cellLocation++;
         } while (cellLocation < squareSize && !reTry);
@@ -677,14 +677,14 @@ namespace Sudoku {
                   values[j] = possibleList[numberPointer[j]];
                 locations.Clear();
                 for (int j = 0; j < unsolvedList.Count; j++) {
-                  int unsolvedValue = unsolvedList[j];
+                  int unsolvedCell = unsolvedList[j];
                   bool match = false;
                   for (int k = 0; k < 2; k++) {
-                    if (cell[unsolvedValue].Possibilities.Contains(values[k]))
+                    if (cell[unsolvedCell].Possibilities.Contains(values[k]))
                       match = true;
                   }
                   if (match)
-                    locations.Add(unsolvedValue);
+                    locations.Add(unsolvedCell);
                 }
                 if (locations.Count == 2) {
 
@@ -752,17 +752,17 @@ namespace Sudoku {
                     values[j] = possibleList[numberPointer[j]];
                   locations.Clear();
                   for (int j = 0; j < unsolvedList.Count; j++) {
-                    int unsolvedValue = unsolvedList[j];
+                    int unsolvedCell = unsolvedList[j];
                     bool match = false;
-                    for (int k = 0; k < cell[unsolvedValue].Possibilities.Count; k++) {
-                      int cellValue = cell[unsolvedValue].Possibilities[k];
+                    for (int k = 0; k < cell[unsolvedCell].Possibilities.Count; k++) {
+                      int cellValue = cell[unsolvedCell].Possibilities[k];
                       bool tripleMatch = false;
                       for (int l = 0; l < 3; l++)
                         if (values[l] == cellValue) tripleMatch = true;
                       if (!tripleMatch) match = true;
                     }
                     if (!match)
-                      locations.Add(unsolvedValue);
+                      locations.Add(unsolvedCell);
                   }
                   if (locations.Count == 3) {
 
@@ -826,14 +826,14 @@ namespace Sudoku {
                     values[j] = possibleList[numberPointer[j]];
                   locations.Clear();
                   for (int j = 0; j < unsolvedList.Count; j++) {
-                    int unsolvedValue = unsolvedList[j];
+                    int unsolvedCell = unsolvedList[j];
                     bool match = false;
                     for (int k = 0; k < 3; k++) {
-                      if (cell[unsolvedValue].Possibilities.Contains(values[k]))
+                      if (cell[unsolvedCell].Possibilities.Contains(values[k]))
                         match = true;
                     }
                     if (match)
-                      locations.Add(unsolvedValue);
+                      locations.Add(unsolvedCell);
                   }
                   if (locations.Count == 3) {
 
@@ -905,17 +905,17 @@ namespace Sudoku {
                       values[j] = possibleList[numberPointer[j]];
                     locations.Clear();
                     for (int j = 0; j < unsolvedList.Count; j++) {
-                      int unsolvedValue = unsolvedList[j];
+                      int unsolvedCell = unsolvedList[j];
                       bool match = false;
-                      for (int k = 0; k < cell[unsolvedValue].Possibilities.Count; k++) {
-                        int cellValue = cell[unsolvedValue].Possibilities[k];
+                      for (int k = 0; k < cell[unsolvedCell].Possibilities.Count; k++) {
+                        int cellValue = cell[unsolvedCell].Possibilities[k];
                         bool quadMatch = false;
                         for (int l = 0; l < 4; l++)
                           if (values[l] == cellValue) quadMatch = true;
                         if (!quadMatch) match = true;
                       }
                       if (!match)
-                        locations.Add(unsolvedValue);
+                        locations.Add(unsolvedCell);
                     }
                     if (locations.Count == 4) {
 
@@ -983,14 +983,14 @@ namespace Sudoku {
                       values[j] = possibleList[numberPointer[j]];
                     locations.Clear();
                     for (int j = 0; j < unsolvedList.Count; j++) {
-                      int unsolvedValue = unsolvedList[j];
+                      int unsolvedCell = unsolvedList[j];
                       bool match = false;
                       for (int k = 0; k < 4; k++) {
-                        if (cell[unsolvedValue].Possibilities.Contains(values[k]))
+                        if (cell[unsolvedCell].Possibilities.Contains(values[k]))
                           match = true;
                       }
                       if (match)
-                        locations.Add(unsolvedValue);
+                        locations.Add(unsolvedCell);
                     }
                     if (locations.Count == 4) {
 
@@ -1158,22 +1158,22 @@ namespace Sudoku {
                   if (matchCell1 >= 0) {
                     int uniqueFirstValue = firstValues[1 - matchCell1];
                     int uniqueSecondValue = secondValues[1 - matchCell2];
-                    int firstLocation;
-                    int secondLocation;
+                    int lowerUniqueValue;
+                    int higherUniqueValue;
                     if (uniqueFirstValue > uniqueSecondValue) {
-                      firstLocation = uniqueSecondValue;
-                      secondLocation = uniqueFirstValue;
+                      lowerUniqueValue = uniqueSecondValue;
+                      higherUniqueValue = uniqueFirstValue;
                     }
                     else {
-                      firstLocation = uniqueFirstValue;
-                      secondLocation = uniqueSecondValue;
+                      lowerUniqueValue = uniqueFirstValue;
+                      higherUniqueValue = uniqueSecondValue;
                     }
                     for (int k = 0; !acted && k < dualCellList.Count; k++) {
                       int thirdDual = dualCellList[k];
                       if (CanSeeEachOther(thirdDual, firstDual) &&
                         !CanSeeEachOther(thirdDual, secondDual) &&
-                        cell[thirdDual].Possibilities[0] == firstLocation &&
-                        cell[thirdDual].Possibilities[1] == secondLocation) {
+                        cell[thirdDual].Possibilities[0] == lowerUniqueValue &&
+                        cell[thirdDual].Possibilities[1] == higherUniqueValue) {
                         for (int l = 0; l < squareSize; l++) {
                           if (!cell[l].Solved && CanSeeEachOther(l, thirdDual) &&
                             CanSeeEachOther(l, secondDual) &&
@@ -1298,7 +1298,7 @@ namespace Sudoku {
             while (!acted && indexList[1] < gameSize - 1) {
               indexList[2] = indexList[1] + 1;
               while (!acted && indexList[2] < gameSize) {
-                bool startAgain = true;
+                bool linesMatch = true;
                 for (int j = 0; j < 3; j++) {
                   unsolved[j] = GetUnsolvedList(groupType1, indexList[j]);
                   if (unsolved[j].Count > 1) {
@@ -1307,12 +1307,12 @@ namespace Sudoku {
                       if (cell[unsolved[j][k]].Possibilities.Contains(i))
                         unsolvedValues[j].Add(unsolved[j][k]);
                     if (unsolvedValues[j].Count != 2 && unsolvedValues[j].Count != 3) {
-                      startAgain = false;
+                      linesMatch = false;
                     }
                   }
-                  else startAgain = false;
+                  else linesMatch = false;
                 }
-                if (startAgain) {
+                if (linesMatch) {
                   locations.Clear();
                   for (int j = 0; j < 3; j++) {
                     for (int k = 0; k < unsolvedValues[j].Count; k++) {
@@ -1591,7 +1591,7 @@ namespace Sudoku {
               while (!acted && indexList[2] < gameSize - 1) {
                 indexList[3] = indexList[2] + 1;
                 while (!acted && indexList[3] < gameSize) {
-                  bool startAgain = true;
+                  bool linesMatch = true;
                   for (int j = 0; j < 4; j++) {
                     unsolved[j] = GetUnsolvedList(groupType1, indexList[j]);
                     if (unsolved[j].Count > 1) {
@@ -1600,12 +1600,12 @@ namespace Sudoku {
                         if (cell[unsolved[j][k]].Possibilities.Contains(i))
                           unsolvedValues[j].Add(unsolved[j][k]);
                       if (unsolvedValues[j].Count < 2 || unsolvedValues[j].Count > 4) {
-                        startAgain = false;
+                        linesMatch = false;
                       }
                     }
-                    else startAgain = false;
+                    else linesMatch = false;
                   }
-                  if (startAgain) {
+                  if (linesMatch) {
                     locations.Clear();
                     for (int j = 0; j < 4; j++) {
                       for (int k = 0; k < unsolvedValues[j].Count; k++) {

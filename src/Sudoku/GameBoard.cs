@@ -379,8 +379,8 @@ namespace Sudoku {
     #endregion
 
     #region Labels Display Methods
-    public void AddOrRemoveLabels(bool addRemove, MainWindow mainWindow) {
-      if (addRemove) {
+    public void AddOrRemoveLabels(bool add, MainWindow mainWindow) {
+      if (add) {
         if (!labelsVisible) {
           // Add coordinates around the board
           string coords = "ABCDEFGHIJKLMNOP";
