@@ -14,12 +14,12 @@ namespace Sudoku
         public int DifficultyWeight { get { return difficultyWeight; } set { difficultyWeight = value; } }
         public SolvingMethod Method { get { return method; } set { method = value; } }
 
-        public AlgorithmDetail(int alNo, string nm, int diffWt, SolvingMethod mt)
+        public AlgorithmDetail(int algorithmNumber, string name, int difficultyWeight, SolvingMethod method)
         {
-            algorithmNumber = alNo;
-            name = nm;
-            difficultyWeight = diffWt;
-            method = mt;
+            this.algorithmNumber = algorithmNumber;
+            this.name = name;
+            this.difficultyWeight = difficultyWeight;
+            this.method = method;
         }
     }
 }

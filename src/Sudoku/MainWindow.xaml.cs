@@ -47,7 +47,7 @@ namespace Sudoku
         private bool gradeManual;
         private bool allowHints;
 
-        private SoundPlayer sdPlayer = new SoundPlayer();
+        private SoundPlayer soundPlayer = new SoundPlayer();
         private Grid obscuringGrid;
         private Thickness bottomPadding = new Thickness(3);
         private string[] fileLabel ={"ID", "Version", "Size", "Time", "SymbolType",
@@ -205,11 +205,11 @@ namespace Sudoku
             // correcting for Paused or Finished condition)
             for (int i = 0; i < fileLabel.Length; i++)
             {
-                string currentfLabel = fileLabel[i];
+                string currentLabel = fileLabel[i];
                 // The first few are material needed to create a board. The rows after
                 // "Cells" are used to recreate an existing board if required.
                 string varString;
-                switch (currentfLabel)
+                switch (currentLabel)
                 {
                     case "ID":
                         varString = "YPSudoku";
@@ -239,10 +239,10 @@ namespace Sudoku
                         varString = symbolType;
                         break;
                     default:  // The variable ones
-                        varString = activeBoard.GetFilingInfo(currentfLabel);
+                        varString = activeBoard.GetFilingInfo(currentLabel);
                         break;
                 }  // End switch
-                outputList.Add("[" + currentfLabel + "]");
+                outputList.Add("[" + currentLabel + "]");
                 outputList.Add(varString);
                 outputList.Add("");
             }  // End for
@@ -303,35 +303,35 @@ namespace Sudoku
                 loadSudoku.Filter = "BF Sudoku files | *.yps";
                 if (loadSudoku.ShowDialog() == true)
                 {
-                    string SudokuLocation = loadSudoku.FileName;
+                    string sudokuLocation = loadSudoku.FileName;
                     // Pick out folder in case that is stored for future saving/loading
-                    if (SudokuLocation.Contains('\\'))
+                    if (sudokuLocation.Contains('\\'))
                     {
-                        string loadSudokuFolder = SudokuLocation.Substring(0, SudokuLocation.LastIndexOf('\\'));
+                        string loadSudokuFolder = sudokuLocation.Substring(0, sudokuLocation.LastIndexOf('\\'));
                         Miscellaneous.SetPermanentValue("File Folder", loadSudokuFolder);
                     }
-                    LoadFile(SudokuLocation);
+                    LoadFile(sudokuLocation);
                 }  // End bracket for true return from open file dialog
             }  // End bracket around save check
         }  // End LoadCommand
 
         private string GetLoadSaveDirectory()
         {
-            string defltValPrefix = Environment.GetFolderPath(
+            string defaultFolderPrefix = Environment.GetFolderPath(
                 Environment.SpecialFolder.Personal) + "\\Brightfield";
-            string defltVal = defltValPrefix + "\\Sudoku";
+            string defaultFolder = defaultFolderPrefix + "\\Sudoku";
             string varString = Convert.ToString(
-                Miscellaneous.GetPermanentValue("File Folder", defltVal));
+                Miscellaneous.GetPermanentValue("File Folder", defaultFolder));
             if (Directory.Exists(varString) && varString != "")
                 return varString;
             // The varString folder does not exist as it stands. Create it and ones
             // on the path if necessary. Note that this may result in deleting faulty
             // folder information from the registry.
-            if (!Directory.Exists(defltValPrefix))
-                Directory.CreateDirectory(defltValPrefix);
-            if (!Directory.Exists(defltVal))
-                Directory.CreateDirectory(defltVal);
-            return defltVal;
+            if (!Directory.Exists(defaultFolderPrefix))
+                Directory.CreateDirectory(defaultFolderPrefix);
+            if (!Directory.Exists(defaultFolder))
+                Directory.CreateDirectory(defaultFolder);
+            return defaultFolder;
         }  // End GetLoadSaveDirectory
         private bool LoadFile(string fileName) // Supplied fileName includes path
         {
@@ -354,10 +354,10 @@ namespace Sudoku
                 }  // End for
 
                 // Check it is a Sudoku file
-                bool Sudokufile = false;
+                bool sudokuFile = false;
                 if (variables.ContainsKey("ID") && variables["ID"] == "YPSudoku")
-                    Sudokufile = true;
-                if (Sudokufile)
+                    sudokuFile = true;
+                if (sudokuFile)
                 {
                     // Prepare gameboard
                     if (activeBoard.GameStatus == Status.Paused)
@@ -561,25 +561,25 @@ namespace Sudoku
 
         private void PickOption(string tabName)
         {
-            OptionsWindow optionsList = new OptionsWindow();
-            optionsList.CollectionOfOptions.RootSize = nextRootSize;
-            optionsList.CollectionOfOptions.Difficulty = nextDifficultyRange;
-            optionsList.CollectionOfOptions.Symmetry = symmetry;
-            optionsList.CollectionOfOptions.TimerVisible = timerVisible;
-            optionsList.CollectionOfOptions.AllowHints = allowHints;
-            optionsList.CollectionOfOptions.ShowCompleted = showCompleted;
-            optionsList.CollectionOfOptions.SoundClick = soundClick;
-            optionsList.CollectionOfOptions.ArrangePossibilities = arrangePossibilities;
-            optionsList.CollectionOfOptions.AutoRemovePossibilities = autoRemovePossibilities;
-            optionsList.CollectionOfOptions.GradeManual = gradeManual;
-            optionsList.CollectionOfOptions.AlwaysLabels = alwaysLabels;
-            optionsList.CollectionOfOptions.SymbolType = symbolType;
-            optionsList.Title = windowTitle + " - Difficulty Level and Other Options";
-            optionsList.CollectionOfOptions.WindowTitle = windowTitle;
-            optionsList.CollectionOfOptions.StartTab = tabName;
-            if (optionsList.ShowDialog() == true)
+            OptionsWindow optionsWindow = new OptionsWindow();
+            optionsWindow.CollectionOfOptions.RootSize = nextRootSize;
+            optionsWindow.CollectionOfOptions.Difficulty = nextDifficultyRange;
+            optionsWindow.CollectionOfOptions.Symmetry = symmetry;
+            optionsWindow.CollectionOfOptions.TimerVisible = timerVisible;
+            optionsWindow.CollectionOfOptions.AllowHints = allowHints;
+            optionsWindow.CollectionOfOptions.ShowCompleted = showCompleted;
+            optionsWindow.CollectionOfOptions.SoundClick = soundClick;
+            optionsWindow.CollectionOfOptions.ArrangePossibilities = arrangePossibilities;
+            optionsWindow.CollectionOfOptions.AutoRemovePossibilities = autoRemovePossibilities;
+            optionsWindow.CollectionOfOptions.GradeManual = gradeManual;
+            optionsWindow.CollectionOfOptions.AlwaysLabels = alwaysLabels;
+            optionsWindow.CollectionOfOptions.SymbolType = symbolType;
+            optionsWindow.Title = windowTitle + " - Difficulty Level and Other Options";
+            optionsWindow.CollectionOfOptions.WindowTitle = windowTitle;
+            optionsWindow.CollectionOfOptions.StartTab = tabName;
+            if (optionsWindow.ShowDialog() == true)
             {
-                OptionsCollection newCollection = optionsList.CollectionOfOptions;
+                OptionsCollection newCollection = optionsWindow.CollectionOfOptions;
                 nextRootSize = newCollection.RootSize;
                 Miscellaneous.SetPermanentValue("Root Size", nextRootSize);
                 nextDifficultyRange = newCollection.Difficulty;
@@ -688,8 +688,7 @@ namespace Sudoku
         private void DrawPauseObscurer()
         {
             Image displayedPig = new Image();
-            BitmapImage pigSource = new BitmapImage(new Uri("Images/Pig.png", UriKind.Relative));
-            displayedPig.Source = pigSource;
+            displayedPig.Source = new BitmapImage(new Uri("Images/Pig.png", UriKind.Relative));
             displayedPig.HorizontalAlignment = HorizontalAlignment.Center;
             displayedPig.VerticalAlignment = VerticalAlignment.Center;
             displayedPig.Width = 100;
@@ -717,18 +716,10 @@ namespace Sudoku
 
             obscuringGrid = new Grid();
             // Divide grid into three rows and three columns.
-            ColumnDefinition[] columnDef = new ColumnDefinition[3];
             for (int i = 0; i < 3; i++)
-            {
-                columnDef[i] = new ColumnDefinition();
-                obscuringGrid.ColumnDefinitions.Add(columnDef[i]);
-            }
-            RowDefinition[] rowDef = new RowDefinition[3];
+                obscuringGrid.ColumnDefinitions.Add(new ColumnDefinition());
             for (int i = 0; i < 3; i++)
-            {
-                rowDef[i] = new RowDefinition();
-                obscuringGrid.RowDefinitions.Add(rowDef[i]);
-            }
+                obscuringGrid.RowDefinitions.Add(new RowDefinition());
             obscuringGrid.HorizontalAlignment = HorizontalAlignment.Stretch;
             obscuringGrid.Background = Brushes.PowderBlue;
             obscuringGrid.SetValue(Grid.RowProperty, 1);
@@ -768,7 +759,7 @@ namespace Sudoku
         private void ShowSolution(object sender, ExecutedRoutedEventArgs e)
         {
             if (MessageBox.Show("Are you sure you wish to abandon the game and see the solution?",
-                "Brightfield Sudoku", MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
+                windowTitle, MessageBoxButton.OKCancel, MessageBoxImage.Question) == MessageBoxResult.OK)
             {
                 gameTimer.Stop();  // Stops when time is interval is last recorded
                 activeBoard.DisplayingSolution = true;
@@ -971,8 +962,8 @@ namespace Sudoku
         {
             if (soundClick)
             {
-                sdPlayer.Stream = Properties.Resources.Click;
-                sdPlayer.Play();
+                soundPlayer.Stream = Properties.Resources.Click;
+                soundPlayer.Play();
             }
         }
         #endregion

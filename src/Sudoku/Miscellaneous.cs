@@ -57,17 +57,17 @@ namespace Sudoku
 
         public static DifficultyRange DifficultyFromName(string diffName)
         {
-            DifficultyRange x = new DifficultyRange("Unknown", 0, 5);
+            DifficultyRange result = new DifficultyRange("Unknown", 0, 5);
             if(diffName == "Any")
                 diffName = "Unknown";
             foreach(DifficultyRange dr in allDiffRanges)
             {
                 if(diffName == dr.Name)
                 {
-                    x = new DifficultyRange(diffName, dr.MinLevel, dr.MaxLevel);
+                    result = new DifficultyRange(diffName, dr.MinLevel, dr.MaxLevel);
                 }
             }
-            return x;
+            return result;
         }
 
         //--------------------  registry access  -------------------------
