@@ -359,6 +359,41 @@ namespace Sudoku
                     sudokuFile = true;
                 if (sudokuFile)
                 {
+                    // Turn retrieved text into appropriate variable types, keeping the
+                    // current game as it is until the whole file has been read
+                    int loadedRootSize = rootSize;
+                    TimeSpan loadedExtraTime = extraTime;
+                    string loadedFinishedTime = finishedTime;
+                    string loadedSymbolType = symbolType;
+                    foreach (string variable in fileLabel)
+                    {
+                        string varString = variables[variable];
+                        switch (variable)
+                        {
+                            case "Size":
+                                loadedRootSize = Convert.ToInt32(varString);
+                                break;
+                            case "Time":
+                                int varHour = Convert.ToInt32(varString.Substring(0, varString.IndexOf(':')));
+                                int varMin = Convert.ToInt32(varString.Substring(varString.IndexOf(':') + 1,
+                                varString.LastIndexOf(':') - varString.IndexOf(':') - 1));
+                                int varSec = Convert.ToInt32(varString.Substring(varString.LastIndexOf(':') + 1));
+                                loadedExtraTime = new TimeSpan(varHour, varMin, varSec);
+                                loadedFinishedTime = varString;
+                                break;
+                            case "SymbolType":
+                                loadedSymbolType = varString;
+                                break;
+                            default:
+                                break; // Variables for board creation are handled below
+                        }
+                    }  // End foreach
+
+                    // Create new board and fill it
+                    GameBoard loadedBoard = new GameBoard(loadedRootSize);
+                    foreach (string variable in fileLabel)
+                        loadedBoard.SetFilingInfo(variable, variables[variable]);
+
                     // Prepare gameboard
                     if (activeBoard.GameStatus == Status.Paused)
                         Unpause();
@@ -367,37 +402,12 @@ namespace Sudoku
                     timerSpacer.Width = 0;
                     timerLabel.Padding = noTimerPadding;
                     timerLabel.Content = "";
-
-                    // Turn retrieved text into appropriate variable types
-                    foreach (string variable in fileLabel)
-                    {
-                        string varString = variables[variable];
-                        switch (variable)
-                        {
-                            case "Size":
-                                rootSize = Convert.ToInt32(varString);
-                                break;
-                            case "Time":
-                                int varHour = Convert.ToInt32(varString.Substring(0, varString.IndexOf(':')));
-                                int varMin = Convert.ToInt32(varString.Substring(varString.IndexOf(':') + 1,
-                                varString.LastIndexOf(':') - varString.IndexOf(':') - 1));
-                                int varSec = Convert.ToInt32(varString.Substring(varString.LastIndexOf(':') + 1));
-                                extraTime = new TimeSpan(varHour, varMin, varSec);
-                                finishedTime = varString;
-                                break;
-                            case "SymbolType":
-                                symbolType = varString;
-                                Miscellaneous.SetSymbolXlat(symbolType);
-                                break;
-                            default:
-                                break; // Variables for board creation are handled below
-                        }
-                    }  // End foreach
-
-                    // Create new board and fill it
-                    activeBoard = new GameBoard(rootSize);
-                    foreach (string variable in fileLabel)
-                        activeBoard.SetFilingInfo(variable, variables[variable]);
+                    rootSize = loadedRootSize;
+                    extraTime = loadedExtraTime;
+                    finishedTime = loadedFinishedTime;
+                    symbolType = loadedSymbolType;
+                    Miscellaneous.SetSymbolXlat(symbolType);
+                    activeBoard = loadedBoard;
                     activeBoard.LabelsAlwaysVisible = alwaysLabels;
                     activeBoard.DisplayingSolution = false;
                     activeBoard.ShowingWrong = false;
