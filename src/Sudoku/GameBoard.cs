@@ -337,7 +337,7 @@ namespace Sudoku {
       mainWindow.levelSpacer.Width = 2.0;
       mainWindow.levelLabel.Content = "Level: " + difficulty.Name;
       mainWindow.levelLabel.Padding = bottomPadding;
-      if (showCompleted) {
+      if (showCompleted && !showingWrong) {
         mainWindow.completedSpacer.Width = 2.0;
         mainWindow.completedLabel.Content = "Completed:";
         mainWindow.completedLabel.Padding = bottomPadding;
@@ -573,6 +573,7 @@ namespace Sudoku {
 
     /// <summary>
     /// Adds every unresolved cell to the undo list
+    /// and clears the redo list before a move is made
     /// </summary>
     public void AddAllUnsolvedToUndoList() {
       int total = 0;
@@ -584,6 +585,8 @@ namespace Sudoku {
       }
       if (total > 0)
         undoCount.Add(total);
+      redoList.Clear();
+      redoCount.Clear();
     }
 
 
@@ -1584,6 +1587,9 @@ namespace Sudoku {
           this.cell[wrongCells[i]].ClearPossibilities();
         }
         AddListToUndoList(undoCells);
+        redoList.Clear();
+        redoCount.Clear();
+        changeOccurred = true;
       }
       showingWrong = false;
 
