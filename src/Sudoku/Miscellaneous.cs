@@ -74,16 +74,19 @@ namespace Sudoku
 
         public static void CreateRegistryKey()
         {
-            if(Registry.CurrentUser.OpenSubKey(registrySubPath) == null)
-                Registry.CurrentUser.CreateSubKey(registrySubPath);
-            if(Registry.CurrentUser.OpenSubKey(registryPath) == null)
-                Registry.CurrentUser.CreateSubKey(registryPath);
+            using(RegistryKey subKey = Registry.CurrentUser.OpenSubKey(registrySubPath))
+                if(subKey == null)
+                    Registry.CurrentUser.CreateSubKey(registrySubPath).Close();
+            using(RegistryKey key = Registry.CurrentUser.OpenSubKey(registryPath))
+                if(key == null)
+                    Registry.CurrentUser.CreateSubKey(registryPath).Close();
         }
 
         public static Object GetPermanentValue(string variableName, Object defaultValue)
         {
-            Object permanentValue = Registry.CurrentUser.OpenSubKey(registryPath)
-                                                        .GetValue(variableName);
+            Object permanentValue;
+            using(RegistryKey key = Registry.CurrentUser.OpenSubKey(registryPath))
+                permanentValue = key.GetValue(variableName);
             if(permanentValue == null)
                 return defaultValue;
             return permanentValue;
@@ -91,7 +94,8 @@ namespace Sudoku
 
         public static void SetPermanentValue(string variableName, Object variableValue)
         {
-            Registry.CurrentUser.OpenSubKey(registryPath, true).SetValue(variableName, variableValue);
+            using(RegistryKey key = Registry.CurrentUser.OpenSubKey(registryPath, true))
+                key.SetValue(variableName, variableValue);
         }
 
         //--------------------  value translator  ------------------------
